@@ -15,12 +15,11 @@ public class AudioManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Picks one clip at random. Volume is scaled here and again in the single-clip overload, so
-    /// the multiplier applies twice: 0.5 becomes 0.25.
+    /// Picks one clip at random; the single-clip overload applies the multiplier.
     /// </summary>
     public void Play(AudioClip[] clipArray, Vector3 position, float volume = 1f) {
        
-            Play(clipArray[Random.Range(0,clipArray.Length)], position,volume*soundEffectVolumeMultiplier);
+            Play(clipArray[Random.Range(0,clipArray.Length)], position,volume);
        
     }
 

@@ -29,11 +29,10 @@ public class CuttingCounter : BaseCounter {
                 kitchenObject.SetKitchenObjectParent(this);
                 SetCuttingProgressActive(kitchenObject, true);
             } else {
-                // Putting a cut item on a held plate hides the bar; the item is destroyed only if
-                // the plate accepted it.
+                // Only an item the held plate accepts leaves the counter and hides the bar.
                 if (kitchenObject && player.GetKitchenObject().TryGetPlate(out PlateKitchenObject plateKitchenObject)) {
-                    SetCuttingProgressActive(kitchenObject, false);
                     if (plateKitchenObject.TryAddIngredient(kitchenObject.GetKitchenObjectSO())) {
+                        SetCuttingProgressActive(kitchenObject, false);
                         GetKitchenObject().DestroySelf();
                     }
                 }

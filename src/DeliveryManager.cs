@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Adds a random order every 4 seconds of play, up to 4 waiting. It checks delivered plates against
-/// recipes.
+/// the waiting orders.
 /// </summary>
 public class DeliveryManager : MonoBehaviour
 {
@@ -74,7 +74,7 @@ public class DeliveryManager : MonoBehaviour
         }
 
         // 食谱数量相同
-        var recipeList = AllRecipeSOList.Where(it => it.GetRecipeKitchenObjectSOList().Count == plateList.Count);
+        var recipeList = waitingRecipeSOList.Where(it => it.GetRecipeKitchenObjectSOList().Count == plateList.Count);
         if (recipeList.Count() <= 0)
         {
             Debug.Log("WrongDelivery");
@@ -107,12 +107,16 @@ public class DeliveryManager : MonoBehaviour
             }
         }
         
-        // A plate matching no recipe returns here with no sound and no change.
         if (isIngredientsExit && deliveryRecipeSO)
         {
             DeliveryComplete(deliveryRecipeSO);
             // 音效
             AudioManager.Instance.PlaySound_DeliverySuccess();
+        }
+        else
+        {
+            Debug.Log("WrongDelivery");
+            AudioManager.Instance.PlaySound_DeliveryFail();
         }
     }
 

@@ -65,11 +65,10 @@ public class StoveCounter : BaseCounter
                 // 烤箱加盘子
                 if (player.GetKitchenObject().TryGetPlate(out PlateKitchenObject plateKitchenObject))
                 {
-                    // Frying is stopped before the plate check, so the state returns to Normal
-                    // whether or not the plate takes the ingredient.
-                    SetFryingProgressActive(counterKitchenObject, false);
+                    // Frying stops only when the plate takes the ingredient.
                     if (plateKitchenObject.TryAddIngredient(counterKitchenObject.GetKitchenObjectSO()))
                     {
+                        SetFryingProgressActive(counterKitchenObject, false);
                         GetKitchenObject().DestroySelf();
                     };
                 }
