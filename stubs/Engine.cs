@@ -21,7 +21,7 @@ namespace UnityEngine {
         public static IEnumerable<GameObject> Roots => objects.Where(o => o.transform.parent == null).ToList();
         public static IEnumerable<T> Active<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 
-        public static void Print(string line) => Console.WriteLine(line);
+        internal static void Print(string line) => Console.WriteLine(line);
         internal static void LogException(Exception e) => Print($"error: {e.GetType().Name}: {e.Message}");
 
         public static void AddScene(string name, Action build) => scenes[name] = build;

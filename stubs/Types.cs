@@ -50,7 +50,6 @@ namespace UnityEngine {
     }
 
     public class BoxCollider : Behaviour {
-        public Vector3 center;
         public Vector3 size = new Vector3(1, 1, 1);
     }
 
@@ -63,7 +62,7 @@ namespace UnityEngine {
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) {
             hitInfo = default;
             foreach (var box in Engine.Active<BoxCollider>()) {
-                Vector3 center = box.transform.position + box.center;
+                Vector3 center = box.transform.position;
                 float near = 0, far = maxDistance;
                 for (int i = 0; i < 3; i++) {
                     float low = center[i] - box.size[i] / 2, high = center[i] + box.size[i] / 2;
@@ -157,13 +156,13 @@ namespace UnityEngine.UI {
 
     public class Slider : Behaviour {
         float current;
-        public float minValue, maxValue = 1f;
         public UnityEvent<float> onValueChanged { get; } = new UnityEvent<float>();
 
         public float value {
             get => current;
+            // The game's sliders run from 0 to 1.
             set {
-                value = Math.Clamp(value, minValue, maxValue);
+                value = Math.Clamp(value, 0f, 1f);
                 if (value == current) return;
                 current = value;
                 onValueChanged.Invoke(value);
