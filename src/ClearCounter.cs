@@ -8,7 +8,7 @@ public class ClearCounter : BaseCounter {
     /// </summary>
     public override void InteractE(Player player) {
         
-        KitchenObject kitchenObject = (KitchenObject)GetKitchenObject();
+        KitchenObject kitchenObject = GetKitchenObject();
         if (player.HaveKitchenObject() && kitchenObject == null) {
             kitchenObject = player.GetKitchenObject();
             kitchenObject.SetKitchenObjectParent(this);
@@ -22,7 +22,7 @@ public class ClearCounter : BaseCounter {
                     if (plateKitchenObject.TryAddIngredient(GetKitchenObject().GetKitchenObjectSO())) {
                         GetKitchenObject().DestroySelf();
                     }
-                } else if ((GetKitchenObject().TryGetPlate(out PlateKitchenObject plateKitchenObject1))) {
+                } else if (GetKitchenObject().TryGetPlate(out PlateKitchenObject plateKitchenObject1)) {
                     if (plateKitchenObject1.TryAddIngredient(player.GetKitchenObject().GetKitchenObjectSO())) {
                         player.GetKitchenObject().DestroySelf();
                     }

@@ -11,7 +11,6 @@ public class ContainerCounter : BaseCounter {
     /// Spawns a fresh object for an empty-handed player; the counter keeps nothing.
     /// </summary>
     public override void InteractE(Player player) {
-        var kitchenObjecSO = GetKitchenObject();
         Debug.Log("Interact with " + transform.name);
         //protect containers
         if (!player.HaveKitchenObject()) {

@@ -19,7 +19,7 @@ public class CuttingCounter : BaseCounter {
     /// bar.
     /// </summary>
     public override void InteractE(Player player) {
-        KitchenObject kitchenObject = (KitchenObject)GetKitchenObject();
+        KitchenObject kitchenObject = GetKitchenObject();
         if (player.HaveKitchenObject()) {
             if (!kitchenObject &&
                 player.GetKitchenObject().GetKitchenObjecPiesesSO()) {
@@ -53,7 +53,7 @@ public class CuttingCounter : BaseCounter {
     /// cut result.
     /// </summary>
     public override void InteractF(Player player) {
-        KitchenObject kitchenObject = (KitchenObject)GetKitchenObject();
+        KitchenObject kitchenObject = GetKitchenObject();
         if (kitchenObject && kitchenObject.GetKitchenObjecPiesesSO()) {
             if (kitchenObject.GetCurrentCutTimes() < kitchenObject.GetMaxCutTimes()) {
                 kitchenObject.SetCurrentCutTime(
@@ -92,7 +92,7 @@ public class CuttingCounter : BaseCounter {
         var progress = ProgressUI.Find("Bar").GetComponent<Image>();
         progress.fillAmount =
             (float)e.kitchenObject.GetCurrentCutTimes() /
-            (float)e.kitchenObject.GetMaxCutTimes();
+            e.kitchenObject.GetMaxCutTimes();
     }
 
     /// <summary>

@@ -70,7 +70,7 @@ public class StoveCounter : BaseCounter
                     {
                         SetFryingProgressActive(counterKitchenObject, false);
                         GetKitchenObject().DestroySelf();
-                    };
+                    }
                 }
             }
         }
