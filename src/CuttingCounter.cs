@@ -22,7 +22,7 @@ public class CuttingCounter : BaseCounter {
         KitchenObject kitchenObject = GetKitchenObject();
         if (player.HaveKitchenObject()) {
             if (!kitchenObject &&
-                player.GetKitchenObject().GetKitchenObjecPiesesSO()) {
+                player.GetKitchenObject().GetKitchenObjectPiecesSO()) {
                 
                 //put object to counter
                 kitchenObject = player.GetKitchenObject();
@@ -54,7 +54,7 @@ public class CuttingCounter : BaseCounter {
     /// </summary>
     public override void InteractF(Player player) {
         KitchenObject kitchenObject = GetKitchenObject();
-        if (kitchenObject && kitchenObject.GetKitchenObjecPiesesSO()) {
+        if (kitchenObject && kitchenObject.GetKitchenObjectPiecesSO()) {
             if (kitchenObject.GetCurrentCutTimes() < kitchenObject.GetMaxCutTimes()) {
                 kitchenObject.SetCurrentCutTime(
                     kitchenObject.GetCurrentCutTimes() + 1
@@ -63,13 +63,13 @@ public class CuttingCounter : BaseCounter {
 
             // With a maximum of 3, the third press replaces the item with its pieces.
             if (kitchenObject.GetCurrentCutTimes() == kitchenObject.GetMaxCutTimes()) {
-                KitchenObject neww = KitchenObject.SpawnKitchenObject(
-                    kitchenObject.GetKitchenObjecPiesesSO(),this
+                KitchenObject spawnKitchenObject = KitchenObject.SpawnKitchenObject(
+                    kitchenObject.GetKitchenObjectPiecesSO(),this
                 );
                 // The old object is destroyed first, then the new one is stored so the counter
                 // points at the pieces.
                 kitchenObject.DestroySelf();
-                SetKitchenObject(neww);
+                SetKitchenObject(spawnKitchenObject);
             }
 
             // Passes the old object, so the bar reads its final count and fills to 1 on the last

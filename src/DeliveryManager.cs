@@ -82,7 +82,7 @@ public class DeliveryManager : MonoBehaviour
             return;
         }
         
-        bool isIngredientsExit = false;
+        bool isIngredientsExist = false;
         RecipeSO deliveryRecipeSO = null;
         // A recipe matches when every plate ingredient appears in it; the first match wins.
         foreach (var recipe in recipeList)
@@ -91,23 +91,23 @@ public class DeliveryManager : MonoBehaviour
             {
                 if (recipe.GetRecipeKitchenObjectSOList().Contains(plateListItem))
                 {
-                    isIngredientsExit = true;
+                    isIngredientsExist = true;
                 }
                 else
                 {
-                    isIngredientsExit = false;
+                    isIngredientsExist = false;
                     break;
                 }
             }
             
-            if (isIngredientsExit)
+            if (isIngredientsExist)
             {
                 deliveryRecipeSO = recipe;
                 break;
             }
         }
         
-        if (isIngredientsExit && deliveryRecipeSO)
+        if (isIngredientsExist && deliveryRecipeSO)
         {
             DeliveryComplete(deliveryRecipeSO);
             // 音效

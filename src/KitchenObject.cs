@@ -31,7 +31,7 @@ public class KitchenObject : MonoBehaviour
         return kitchenObjectSO;
     }
     
-    public KitchenObjectSO GetKitchenObjecPiesesSO()
+    public KitchenObjectSO GetKitchenObjectPiecesSO()
     {
         return kitchenObjectPisesSO;
     }
