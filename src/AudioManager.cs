@@ -8,8 +8,6 @@ public class AudioManager : MonoBehaviour {
 
     private float soundEffectVolumeMultiplier = .5f;
 
-    private float musicVolumeMultiplier = .5f;
-
     private void Awake() {
         Instance = this;
     }
@@ -83,7 +81,7 @@ public class AudioManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Music volume goes straight onto the assigned source rather than into musicVolumeMultiplier.
+    /// Music volume goes straight onto the assigned source.
     /// </summary>
     public void SetMusicVolumeMultiplier(float newValue) {
         audioSource.volume = newValue;
